@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class SniperDetector : MonoBehaviour
+{
+    public GameObject Player;
+    public float SniperRange = 10f;
+    public Transform brinolorBody;
+    public Transform castPoint;
+    public SniperPivotShoot shoot;
+    public float distancetoPlayer;
+
+    void Update()
+    {
+        // Range is measured from this object, while line of sight is cast from castPoint.
+        this.distancetoPlayer = Vector2.Distance(Player.transform.position, transform.position);
+
+        if (CanSeePlayer(SniperRange))
+        {
+            this.shoot.detected = true;
+        }
+
+        // Detection ends only when the player is farther than SniperRange; losing sight inside
+        // that range keeps the sniper aiming.
+        if (this.shoot.detected && this.distancetoPlayer > this.SniperRange)
+        {
+            this.shoot.defaultStance();
+            this.shoot.detected = false;
+        }
+    }
+
+    public bool CanSeePlayer(float range)
+    {
+        bool val = false;
+        float castDistance = range;
+
+        // rotation.z is a quaternion component, not an angle in degrees, so it never equals 180
+        // and the cast always points right.
+        if(brinolorBody.rotation.z == 0)
+        {
+            castDistance = range;
+        } else if(brinolorBody.rotation.z == 180)
+        {
+            castDistance = -range;
+        }
+
+        Vector2 endPosition = castPoint.position + Vector3.right * castDistance;
+        
+
+        // The layer mask limits the cast to the Player layer, so nothing on other layers blocks
+        // sight.
+        RaycastHit2D hit = Physics2D.Linecast(castPoint.position, endPosition, 1 << LayerMask.NameToLayer("Player"));
+
+        if(hit.collider != null)
+        {
+            if(hit.collider.gameObject.CompareTag("Player"))
+            {
+                val = true;
+            }
+            else
+            {
+                val = false;
+            }
+        }
+
+        return val;
+    }
+
+}

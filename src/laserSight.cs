@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class laserSight : MonoBehaviour
+{
+    [SerializeField] private float defDistanceRay = 100;
+
+    public Transform laserFirePoint;
+    public LineRenderer lineRenderer;
+
+    Transform m_transform;
+
+    void Awake()
+    {
+        m_transform = GetComponent<Transform>();
+    }
+
+    private void Update()
+    {
+        ShootLaser();
+    }
+
+    private void ShootLaser()
+    {
+        // This first cast starts at this object but the drawn ray starts at laserFirePoint, so the
+        // two casts can hit different things.
+        if (Physics2D.Raycast(m_transform.position, transform.right))
+        {
+
+            RaycastHit2D _hit = Physics2D.Raycast(laserFirePoint.position, transform.right);
+            Draw2DRay(laserFirePoint.position, _hit.point);
+        }
+        else
+        {
+            // Without a hit the end point is direction times distance, taken as a world position
+            // rather than offset from the fire point.
+            Draw2DRay(laserFirePoint.position, laserFirePoint.transform.right * defDistanceRay);
+        }
+    }
+
+    void Draw2DRay(Vector2 startPos, Vector2 endPos)
+    {
+        lineRenderer.SetPosition(0, startPos);
+        lineRenderer.SetPosition(1, endPos);
+    }
+}
