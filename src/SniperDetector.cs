@@ -33,12 +33,11 @@ public class SniperDetector : MonoBehaviour
         bool val = false;
         float castDistance = range;
 
-        // rotation.z is a quaternion component, not an angle in degrees, so it never equals 180
-        // and the cast always points right.
-        if(brinolorBody.rotation.z == 0)
+        // The body turns 180 degrees about Y to face left, so its angle about Y picks the side.
+        if(brinolorBody.eulerAngles.y == 0)
         {
             castDistance = range;
-        } else if(brinolorBody.rotation.z == 180)
+        } else if(brinolorBody.eulerAngles.y == 180)
         {
             castDistance = -range;
         }

@@ -31,9 +31,7 @@ public class laserSight : MonoBehaviour
         }
         else
         {
-            // Without a hit the end point is direction times distance, taken as a world position
-            // rather than offset from the fire point.
-            Draw2DRay(laserFirePoint.position, laserFirePoint.transform.right * defDistanceRay);
+            Draw2DRay(laserFirePoint.position, laserFirePoint.position + laserFirePoint.transform.right * defDistanceRay);
         }
     }
 
