@@ -108,7 +108,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => b.started).ToList())
             {
-                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy && objects.Contains(behaviour.gameObject))
+                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                 {
                     Send(behaviour, message);
                 }
