@@ -28,22 +28,22 @@ public class Bullet : MonoBehaviour
             return;
         }
         // The knockback pushes along the shot's direction.
-        float d = Mathf.Sign(rb2D.velocity.x);
+        float bulletDir = Mathf.Sign(rb2D.velocity.x);
 
         BrinolorHealth brinolor = hitInfo.GetComponent<BrinolorHealth>();
         if (brinolor != null)
         {
-            brinolor.TakeDamage(bulletDamage, bulletKnockBack, d);
+            brinolor.TakeDamage(bulletDamage, bulletKnockBack, bulletDir);
         }
         GarnonoHealth garnono = hitInfo.GetComponent<GarnonoHealth>();
         if (garnono != null)
         {
-            garnono.TakeDamage(bulletDamage, bulletKnockBack, d);
+            garnono.TakeDamage(bulletDamage, bulletKnockBack, bulletDir);
         }
         EnemyHealth enemy = hitInfo.GetComponent<EnemyHealth>();
         if (enemy != null)
         {
-            enemy.TakeDamage(bulletDamage, bulletKnockBack * d);
+            enemy.TakeDamage(bulletDamage, bulletKnockBack * bulletDir);
         }
         Instantiate(DestroyEffect, transform.position, transform.rotation);
         Destroy(gameObject);
