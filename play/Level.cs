@@ -70,7 +70,7 @@ public class Level
         // The interface: health icons, super and armour bars, pause and death screens.
         GameObject canvas = Make("Canvas", null, 0, 0);
         HealthBar healthBar = Make("HealthBar", canvas.transform, 0, 0).AddComponent<HealthBar>();
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < icons.Length; i++)
         {
             icons[i] = Make("Health" + (i + 1), healthBar.transform, i, 0).AddComponent<Image>();
             typeof(HealthBar).GetField("health" + (i + 1)).SetValue(healthBar, icons[i]);
