@@ -69,7 +69,7 @@ public class PlayerCombat : MonoBehaviour
 	void Update()
 	{
 		//checks for attacks
-		if (Input.GetKeyDown(KeyCode.Mouse0) && Time.time >= nextAttackTime)
+		if (Input.GetKeyDown(KeyCode.Mouse0) && Time.time >= nextAttackTime && !(PauseMenu.Paused))
 		{
 			if (movement.armourSet == 0)
 			{
@@ -82,7 +82,7 @@ public class PlayerCombat : MonoBehaviour
 		}
 		// Holding the button keeps firing in auto mode; gunAttackRate 10 gives a shot every 0.1
 		// seconds.
-		if (Input.GetKey(KeyCode.Mouse0) && (Time.time >= nextAttackTime))
+		if (Input.GetKey(KeyCode.Mouse0) && (Time.time >= nextAttackTime) && !(PauseMenu.Paused))
 		{
 			if (gunMode == 0 && (movement.armourSet == 1))
 			{

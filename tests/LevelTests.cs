@@ -256,8 +256,9 @@ public class LevelTests
         Assert.True(level.pauseScreen.activeSelf);
         float time = Time.time;
         Quaternion aim = level.gunPivot.rotation;
-        Run("1 dash", "1 V", "5 Horizontal=1 Mouse=0,5");
+        Run("1 dash", "1 V", "1 Mouse0", "5 Horizontal=1 Mouse=0,5");
         Assert.Equal(time, Time.time);
+        Assert.Equal(6000, Energy);
         Assert.False(level.controller.Dashing);
         Assert.Equal(0, level.combat.gunMode);
         Assert.Equal(aim, level.gunPivot.rotation);
@@ -267,6 +268,11 @@ public class LevelTests
         Assert.False(PauseMenu.Paused);
         Assert.Equal(1, Time.timeScale);
         Assert.False(level.pauseScreen.activeSelf);
+
+        // Unarmoured, a click on the pause screen is no slash either.
+        level.combat.lives = 5000;
+        Run("1", "1 Escape", "1 Mouse0");
+        Assert.Equal(5000, Energy);
     }
 
     [Fact]
