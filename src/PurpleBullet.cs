@@ -56,7 +56,7 @@ public class PurpleBullet : MonoBehaviour
         // that fired them.
         bool notSniper = hitInfo.GetComponent<BrinolorHealth>() == null;
 
-        if (notSniper) {
+        if (notSniper && player == null) {
             Instantiate(DestroyEffect, transform.position, transform.rotation);
             Destroy(gameObject);
         }
@@ -64,7 +64,7 @@ public class PurpleBullet : MonoBehaviour
         {
             // Damage is added to lives, so PlayerCombat counts damage upward rather than down.
             player.lives += bulletDamage;
-            player.lifeCheck("attack");
+            player.lifeCheck("hit");
             Instantiate(DestroyEffect, transform.position, transform.rotation);
             Destroy(gameObject);
 
