@@ -21,9 +21,8 @@ public class laserSight : MonoBehaviour
 
     private void ShootLaser()
     {
-        // This first cast starts at this object but the drawn ray starts at laserFirePoint, so the
-        // two casts can hit different things.
-        if (Physics2D.Raycast(m_transform.position, transform.right))
+        // Both casts start at laserFirePoint, where the drawn ray starts, so they hit the same thing.
+        if (Physics2D.Raycast(laserFirePoint.position, transform.right))
         {
 
             RaycastHit2D _hit = Physics2D.Raycast(laserFirePoint.position, transform.right);
